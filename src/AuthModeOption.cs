@@ -1,0 +1,6 @@
+public enum AuthModeOption
+{
+    Auth,
+    AuthOnce,
+    AuthOnceWss
+}
