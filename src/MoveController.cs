@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MoveController : MonoBehaviour
+{
+    public float grenadeForce;
+}
