@@ -13,28 +13,25 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            T copy = Instantiate(original, (Transform)null, false);
-            Transform t = (copy as GameObject)?.transform ?? (copy as Component).transform;
-            t.position = position;
-            t.rotation = rotation;
+            GameObject copy = Instantiate(original, null, false);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             return copy;
         }
 
         // Copies the prefab with its children and components; references inside the copied hierarchy point at
         // the copy, [Serializable] values, arrays and lists are copied by value, other references stay shared.
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent, bool worldPositionStays)
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
-            GameObject copy = CopyHierarchy(source, map);
+            GameObject copy = CopyHierarchy(original, map);
             foreach (var pair in map.Where(p => p.Key is Component))
                 foreach (FieldInfo field in pair.Key.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                     field.SetValue(pair.Value, CopyValue(field.GetValue(pair.Key), map));
-            if (parent != null)
-                copy.transform.SetParent(parent, worldPositionStays);
-            return (T)map[original];
+            copy.transform.SetParent(parent, worldPositionStays);
+            return copy;
         }
 
         static GameObject CopyHierarchy(GameObject source, Dictionary<Object, Object> map)
@@ -155,7 +152,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
