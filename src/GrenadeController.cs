@@ -22,6 +22,9 @@ public class GrenadeController : Photon.MonoBehaviour
     IEnumerator ExplosionDelay()
     {
         yield return new WaitForSeconds(delayExplosion);
+        // A rocket that has hit something already exploded on impact.
+        if (dstr)
+            yield break;
         // Every client spawns its own explosion effect locally.
         Instantiate(explosion,transform.position,explosion.transform.rotation);
         // Start runs this coroutine for rockets too, so a rocket that hasn't hit anything still
@@ -55,7 +58,8 @@ public class GrenadeController : Photon.MonoBehaviour
             // damage happen only on the first impact.
             GetComponent<Collider>().enabled = false;
             GetComponentInChildren<ParticleSystem>().Stop();
-            // The flag keeps DestroyDelay from being started more than once.
+            // The flag keeps DestroyDelay from being started more than once, and the timed explosion
+            // from following the impact's.
             if (!dstr)
             {
                 StartCoroutine(DestroyDelay());

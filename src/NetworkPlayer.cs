@@ -109,7 +109,10 @@ public class NetworkPlayer : Photon.MonoBehaviour
         if (photonView.isMine)
         {
             if(gameController.otherPlayersList.Count <= 0 || currHp <= 0)
+            {
                 anim.SetBool("Shoot_b", false);
+                return;
+            }
 
             if (pokets[hands].itemId < 16)
             {
@@ -203,6 +206,14 @@ public class NetworkPlayer : Photon.MonoBehaviour
             }
             else if (pokets[hands].itemType == Item.ItemType.Launcher)
             {
+                if (pokets[hands].currAmo <= 0)
+                {
+                    if (pokets[hands].itemValue > 0)
+                        OnReload();
+                    else
+                        anim.SetBool("Shoot_b", false);
+                    return;
+                }
                 Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
                 RaycastHit hit;
 

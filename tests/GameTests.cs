@@ -183,6 +183,9 @@ public class GameTests
         Assert.True(Vector3.Dot(rocket.forward, Camera.main.transform.forward) > 0.99f);
         Assert.True(rocket.GetComponent<Rigidbody>().velocity.z > 10);
         Assert.Equal(0, Hands.currAmo);
+        Attack();
+        Assert.Equal(1, Count("Rocket"));
+        Assert.Equal(0, Hands.currAmo);
         me.gameObject.SendMessage("ReloadAmo");
         Assert.Equal(1, Hands.currAmo);
         Assert.Equal(1, Hands.itemValue);
@@ -314,7 +317,7 @@ public class GameTests
     {
         Start();
         GameObject rocket = PhotonNetwork.Instantiate("Rocket", bob.transform.position, Quaternion.identity, 0);
-        Engine.Frame();
+        Engine.Run(4);
         rocket.SendMessage("OnCollisionEnter", new Collision());
         Assert.Equal(1, Count("Explosion"));
         Assert.Equal(0, bob.currHp);
@@ -322,7 +325,9 @@ public class GameTests
         Assert.False(rocket.GetComponent<AudioSource>().isPlaying);
         Assert.False(rocket.GetComponent<Collider>().enabled);
         Assert.True(rocket.GetComponentInChildren<ParticleSystem>().isStopped);
+        bob.currHp = 100;
         Engine.Run(6.5f);
+        Assert.Equal(100, bob.currHp);
         Assert.Equal(1, Count("Rocket"));
         Engine.Run(1);
         Assert.Equal(0, Count("Rocket"));
