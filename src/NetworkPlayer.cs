@@ -62,7 +62,7 @@ public class NetworkPlayer : Photon.MonoBehaviour
         currHp -= dmg;
         if (dmg > -1)
         {
-            GameObject bl = (GameObject)Instantiate(blood, transform.position + Vector3.up * 1.5f, transform.rotation);
+            GameObject bl = Instantiate(blood, transform.position + Vector3.up * 1.5f, transform.rotation);
             bl.GetComponent<AudioSource>().PlayOneShot(splatFx[Random.Range(0, splatFx.Length)]);
         }
 
@@ -215,7 +215,6 @@ public class NetworkPlayer : Photon.MonoBehaviour
                     return;
                 }
                 Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
-                RaycastHit hit;
 
                 Quaternion rot = Quaternion.LookRotation(ray.direction);
                 GameObject rocket = PhotonNetwork.Instantiate("Rocket", wSettings[currWeaponId].gun.position, rot, 0);
@@ -313,13 +312,13 @@ public class NetworkPlayer : Photon.MonoBehaviour
                     pokets[2] = item;
                     if (hands == -1)
                     {
-                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)2, true, true);
+                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 2, true, true);
                         hands = 2;
                         anim.SetInteger("WeaponType_int", 1);
                     }
                     else
                     {
-                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)2, true, false);
+                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 2, true, false);
                     }
                 }
                 else
@@ -327,19 +326,19 @@ public class NetworkPlayer : Photon.MonoBehaviour
                     if (hands == 2)
                     {
                         anim.SetTrigger("DropWeapon");
-                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[2].itemId, (int)2, false, true);
+                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[2].itemId, 2, false, true);
                         GameObject gun = PhotonNetwork.Instantiate(pokets[2].itemName, transform.position + transform.forward * 2 + Vector3.up, transform.rotation, 0);
                         gun.GetComponent<PhotonView>().RPC("SetValue", PhotonTargets.All, pokets[2].itemValue, pokets[2].currAmo);
                         pokets[2] = item;
-                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)2, true, true);
+                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 2, true, true);
                     }
                     else
                     {
-                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[2].itemId, (int)2, false, false);
+                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[2].itemId, 2, false, false);
                         GameObject gun = PhotonNetwork.Instantiate(pokets[2].itemName, transform.position + transform.forward * 2 + Vector3.up, transform.rotation, 0);
                         gun.GetComponent<PhotonView>().RPC("SetValue", PhotonTargets.All, pokets[2].itemValue, pokets[2].currAmo);
                         pokets[2] = item;
-                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)2, true, false);
+                        photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 2, true, false);
                     }
                 }
             }
@@ -351,13 +350,13 @@ public class NetworkPlayer : Photon.MonoBehaviour
                 pokets[3] = item;
                 if (hands == -1)
                 {
-                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)3, true, true);
+                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 3, true, true);
                     hands = 3;
                     anim.SetInteger("WeaponType_int", 0);
                 }
                 else
                 {
-                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)3, true, false);
+                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 3, true, false);
                 }
             }
             else
@@ -365,19 +364,19 @@ public class NetworkPlayer : Photon.MonoBehaviour
                 if (hands == 3)
                 {
                     anim.SetTrigger("DropWeapon");
-                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[3].itemId, (int)3, false, true);
+                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[3].itemId, 3, false, true);
                     GameObject gun = PhotonNetwork.Instantiate(pokets[3].itemName, transform.position + transform.forward * 2 + Vector3.up, transform.rotation, 0);
                     gun.GetComponent<PhotonView>().RPC("SetValue", PhotonTargets.All, pokets[3].itemValue, pokets[3].currAmo);
                     pokets[3] = item;
-                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)3, true, true);
+                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 3, true, true);
                 }
                 else
                 {
-                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[3].itemId, (int)3, false, false);
+                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[3].itemId, 3, false, false);
                     GameObject gun = PhotonNetwork.Instantiate(pokets[3].itemName, transform.position + transform.forward * 2 + Vector3.up, transform.rotation, 0);
                     gun.GetComponent<PhotonView>().RPC("SetValue", PhotonTargets.All, pokets[3].itemValue, pokets[3].currAmo);
                     pokets[3] = item;
-                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)3, true, false);
+                    photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 3, true, false);
                 }
             }
         }else if(item.itemType == Item.ItemType.Medic)
@@ -402,7 +401,7 @@ public class NetworkPlayer : Photon.MonoBehaviour
             pokets[0] = item;
             if (hands == -1)
             {
-                photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)0, true, true); hands = 0;
+                photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 0, true, true); hands = 0;
                 if (item.itemType == Item.ItemType.Auto)
                 {
                     anim.SetInteger("WeaponType_int", 2);
@@ -422,7 +421,7 @@ public class NetworkPlayer : Photon.MonoBehaviour
             }
             else
             {
-                photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)0, true, false);
+                photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 0, true, false);
             }
             
         }
@@ -431,7 +430,7 @@ public class NetworkPlayer : Photon.MonoBehaviour
             pokets[1] = item;
             if (hands == -1)
             {
-                photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)1, true, true);
+                photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 1, true, true);
                 hands = 1;
                 if (item.itemType == Item.ItemType.Auto)
                 {
@@ -452,13 +451,13 @@ public class NetworkPlayer : Photon.MonoBehaviour
             }
             else
             {
-                photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)1, true, false);
+                photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 1, true, false);
             }
         }
         else if (hands == 0)
         {
             anim.SetTrigger("DropWeapon");
-            photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[0].itemId, (int)0, false, true);
+            photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[0].itemId, 0, false, true);
             GameObject gun = PhotonNetwork.Instantiate(pokets[0].itemName, transform.position + transform.forward * 2 + Vector3.up, transform.rotation, 0);
             gun.GetComponent<PhotonView>().RPC("SetValue", PhotonTargets.All, pokets[0].itemValue, pokets[0].currAmo);
             pokets[0] = item;
@@ -478,12 +477,12 @@ public class NetworkPlayer : Photon.MonoBehaviour
             {
                 anim.SetInteger("WeaponType_int", 4);
             }
-            photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)0, true, true);
+            photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 0, true, true);
         }
         else if (hands == 1)
         {
             anim.SetTrigger("DropWeapon");
-            photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[1].itemId, (int)1, false, true);
+            photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[1].itemId, 1, false, true);
             GameObject gun = PhotonNetwork.Instantiate(pokets[1].itemName, transform.position + transform.forward * 2 + Vector3.up, transform.rotation, 0);
             gun.GetComponent<PhotonView>().RPC("SetValue", PhotonTargets.All, pokets[1].itemValue, pokets[1].currAmo);
             pokets[1] = item;
@@ -503,15 +502,15 @@ public class NetworkPlayer : Photon.MonoBehaviour
             {
                 anim.SetInteger("WeaponType_int", 4);
             }
-            photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)0, true, true);
+            photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 0, true, true);
         }
         else
         {
-            photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[0].itemId, (int)0, false, false);
+            photonView.RPC("ShowOrHideItem", PhotonTargets.All, pokets[0].itemId, 0, false, false);
             GameObject gun = PhotonNetwork.Instantiate(pokets[0].itemName, transform.position + transform.forward * 2 + Vector3.up, transform.rotation, 0);
             gun.GetComponent<PhotonView>().RPC("SetValue", PhotonTargets.All, pokets[0].itemValue, pokets[0].currAmo);
             pokets[0] = item;
-            photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, (int)0, true, false);
+            photonView.RPC("ShowOrHideItem", PhotonTargets.All, item.itemId, 0, true, false);
         }
         gameController.canvasController.UpdateSlots();
     }
