@@ -75,9 +75,9 @@ public class NetworkPlayer : Photon.MonoBehaviour
                 {
                     if (pokets[i].itemType != Item.ItemType.None)
                     {
-                        GameObject gun = PhotonNetwork.Instantiate("PlayerDrop", transform.position + transform.forward,
+                        GameObject drop = PhotonNetwork.Instantiate("PlayerDrop", transform.position + transform.forward,
                             transform.rotation, 0);
-                        gun.GetComponent<StackPickupController>().GetItems(pokets);
+                        drop.GetComponent<StackPickupController>().GetItems(pokets);
                         break;
                     }
                 }
@@ -578,9 +578,9 @@ public class NetworkPlayer : Photon.MonoBehaviour
     }
 
     [PunRPC]
-    public void ShowOrHideItem(int itemId, int poket, bool show, bool hands)
+    public void ShowOrHideItem(int itemId, int poket, bool show, bool inHands)
     {
-        if (hands)
+        if (inHands)
         {
             handsWeapons[itemId].SetActive(show);
             if (show)
