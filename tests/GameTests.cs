@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityStandardAssets.Cameras;
 using Xunit;
 
-// One test a job of shared/GAPS.md, then the rules they rest on. Each builds the example's scene; Alice is
+// One test for each of the game's jobs, then the rules they rest on. Each builds the example's scene; Alice is
 // the own player, Bob a player of another client standing ahead of her.
 public class GameTests
 {
