@@ -114,16 +114,17 @@ public class NetworkPlayer : Photon.MonoBehaviour
                 return;
             }
 
+            if ((pokets[hands].itemId < 16 || pokets[hands].itemType == Item.ItemType.Launcher) && pokets[hands].currAmo <= 0)
+            {
+                if (pokets[hands].itemValue > 0)
+                    OnReload();
+                else
+                    anim.SetBool("Shoot_b", false);
+                return;
+            }
+
             if (pokets[hands].itemId < 16)
             {
-                if (pokets[hands].currAmo <= 0)
-                {
-                    if (pokets[hands].itemValue > 0)
-                        OnReload();
-                    else
-                        anim.SetBool("Shoot_b", false);
-                    return;
-                }
                 float dist = 0;
                 if (pokets[hands].itemType == Item.ItemType.Shotgun)
                 {
@@ -206,14 +207,6 @@ public class NetworkPlayer : Photon.MonoBehaviour
             }
             else if (pokets[hands].itemType == Item.ItemType.Launcher)
             {
-                if (pokets[hands].currAmo <= 0)
-                {
-                    if (pokets[hands].itemValue > 0)
-                        OnReload();
-                    else
-                        anim.SetBool("Shoot_b", false);
-                    return;
-                }
                 Ray ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
 
                 Quaternion rot = Quaternion.LookRotation(ray.direction);
